@@ -16,7 +16,6 @@ namespace TORNEVAN
         Id,
         Name,
         Volume,
-        BlankTime,
         EditLnk
     }
 }

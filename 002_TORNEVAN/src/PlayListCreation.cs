@@ -701,7 +701,7 @@ namespace TORNEVAN
                     AppUtil.GetMainForm().EnablePasteMenu();
 
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
-                SetStatusBarText("ID_PL_DEFAULT_SBR");
+                SetStatusBarText("ID_PL_DEFAULT_SBAR");
             }
         }
 

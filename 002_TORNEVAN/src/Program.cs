@@ -1,0 +1,43 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using Framework.Controls;
+
+namespace TORNEVAN
+{
+	/// <summary>
+	/// Starts the program: the splash screen, then the main window, with the project folder given
+	/// as the first argument already open.
+	/// </summary>
+	public class Program
+	{
+		[STAThread]
+		public static void Main(string[] args)
+		{
+			SplashScreen.ShowSplashScreen();
+			// CloseForm only acts on a splash screen that exists, so wait until its thread made it.
+			while (SplashScreen.SplashForm == null)
+				Thread.Sleep(10);
+
+			Frame mainWindow = CreateMainWindow(args);
+			mainWindow.Shown += new EventHandler(MainWindow_Shown);
+			Application.Run(mainWindow);
+		}
+
+		/// <summary>
+		/// Creates the main window and opens the project folder given as the first argument.
+		/// </summary>
+		internal static Frame CreateMainWindow(string[] args)
+		{
+			Frame mainWindow = new Frame();
+			if (args.Length > 0)
+				mainWindow.OpenProject(args[0]);
+			return mainWindow;
+		}
+
+		private static void MainWindow_Shown(object sender, EventArgs e)
+		{
+			SplashScreen.CloseForm();
+		}
+	}
+}
