@@ -15,8 +15,9 @@ namespace TORNEVAN
 		public static void Main(string[] args)
 		{
 			SplashScreen.ShowSplashScreen();
-			// CloseForm only acts on a splash screen that exists, so wait until its thread made it.
-			while (SplashScreen.SplashForm == null)
+			// The main window is made once the splash screen, on its own thread, has faded in
+			// (about a second); CloseForm then fades it out.
+			while (SplashScreen.SplashForm == null || SplashScreen.SplashForm.Opacity < 1)
 				Thread.Sleep(10);
 
 			Frame mainWindow = CreateMainWindow(args);

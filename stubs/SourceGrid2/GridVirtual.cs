@@ -1905,6 +1905,8 @@ namespace SourceGrid2
 
 		private Point CellCenter(int row, int column)
 		{
+			// A user clicks a cell he sees, so it is scrolled into view first.
+			ScrollIntoView(new Position(row, column));
 			Rectangle bounds = GetCellRectangle(row, column);
 			return new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
 		}
