@@ -61,11 +61,13 @@ namespace TORNEVAN.Tests
         }
 
         /// <summary>
-        /// Runs a command of the main window's menus, e.g. "mnuEditCopy".
+        /// Runs a command of the main window's menus, e.g. "mnuEditCopy", which must be enabled.
         /// </summary>
         public void Menu(string menuItem)
         {
-            Get<MenuItem>(MainWindow, menuItem).PerformClick();
+            MenuItem item = Get<MenuItem>(MainWindow, menuItem);
+            Assert.True(item.Enabled && item.Parent is MenuItem && ((MenuItem)item.Parent).Enabled, menuItem + " is disabled");
+            item.PerformClick();
             Application.DoEvents();
         }
 
@@ -160,13 +162,15 @@ namespace TORNEVAN.Tests
         }
 
         /// <summary>
-        /// A message box's message, or another dialog's caption.
+        /// A message box's message, the question of a question box, or another dialog's caption.
         /// </summary>
         private static string TextOf(Form dialog)
         {
             FieldInfo message = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             if (message != null)
                 return (string)message.GetValue(dialog);
+            if (dialog is MessageBoxEx)
+                return dialog.Controls[0].Text;
             return dialog.Text;
         }
     }

@@ -123,7 +123,8 @@ namespace Framework.Controls
 		}
 
 		/// <summary>
-		/// True once a screen has changed the project; Save is offered while it is.
+		/// True once a screen has changed the project; the title shows it until the changes are
+		/// saved.
 		/// </summary>
 		public bool HasProjectChanged
 		{
@@ -278,8 +279,8 @@ namespace Framework.Controls
 		private void EnableProjectCommands()
 		{
 			bool projectOpen = _activeProject != null;
-			mnuFileSave.Enabled = projectOpen && _hasProjectChanged;
-			tbbSave.Enabled = mnuFileSave.Enabled;
+			mnuFileSave.Enabled = projectOpen;
+			tbbSave.Enabled = projectOpen;
 			mnuTools.Enabled = projectOpen;
 			pnlOLBar.Enabled = projectOpen;
 
