@@ -325,7 +325,7 @@ namespace TORNEVAN
             private PlayListEdit _editWnd;
             private PLEditFields _column;
 
-            public TuneCellTemplate(PlayListEdit editWnd, PLEditFields column, IDataModel dataModel)
+            public TuneCellTemplate(PlayListEdit editWnd, PLEditFields column, DataModelBase dataModel)
             {
                 _editWnd = editWnd;
                 _column = column;

@@ -404,7 +404,7 @@ namespace SourceGrid2
 		/// <summary>
 		/// Creates a text editor data model for the given value type.
 		/// </summary>
-		public static IDataModel CreateDataModel(Type type)
+		public static DataModelBase CreateDataModel(Type type)
 		{
 			return new EditorTextBox(type);
 		}

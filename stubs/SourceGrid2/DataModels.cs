@@ -8,33 +8,37 @@ using System.Windows.Forms;
 namespace SourceGrid2.DataModels
 {
 	/// <summary>
-	/// How a cell's value is edited.
+	/// How a cell's value is edited: what opens the editor, and the editor control with the value
+	/// going in and out.
 	/// </summary>
-	public interface IDataModel
+	public abstract class DataModelBase
 	{
+		private bool _enableEdit = true;
+		private EditableMode _editableMode = EditableMode.DoubleClick | EditableMode.F2Key;
+
 		/// <summary>
 		/// False keeps the editor closed.
 		/// </summary>
-		bool EnableEdit { get; set; }
+		public bool EnableEdit
+		{
+			get { return _enableEdit; }
+			set { _enableEdit = value; }
+		}
 
 		/// <summary>
 		/// What opens the editor.
 		/// </summary>
-		EditableMode EditableMode { get; set; }
-	}
+		public EditableMode EditableMode
+		{
+			get { return _editableMode; }
+			set { _editableMode = value; }
+		}
 
-	/// <summary>
-	/// What the grid needs from an editor: its control and the value going in and out.
-	/// </summary>
-	internal interface IEditor
-	{
-		Control CreateControl();
+		internal abstract Control CreateControl();
 
-		void SetControlValue(Control control, object value);
+		internal abstract void SetControlValue(Control control, object value);
 
-		bool TryGetControlValue(Control control, out object value);
-
-		string FormatValue(object value);
+		internal abstract bool TryGetControlValue(Control control, out object value);
 	}
 
 	/// <summary>
@@ -83,11 +87,9 @@ namespace SourceGrid2.DataModels
 	/// <summary>
 	/// Edits a value as text in a TextBox; the text is converted to the value type.
 	/// </summary>
-	public class EditorTextBox : IDataModel, IEditor
+	public class EditorTextBox : DataModelBase
 	{
 		private readonly Type _valueType;
-		private bool _enableEdit = true;
-		private EditableMode _editableMode = EditableMode.DoubleClick | EditableMode.F2Key;
 
 		/// <summary>
 		/// Creates a text editor for values of the given type.
@@ -97,39 +99,21 @@ namespace SourceGrid2.DataModels
 			_valueType = type;
 		}
 
-		/// <summary>
-		/// False keeps the editor closed.
-		/// </summary>
-		public bool EnableEdit
-		{
-			get { return _enableEdit; }
-			set { _enableEdit = value; }
-		}
-
-		/// <summary>
-		/// What opens the editor.
-		/// </summary>
-		public EditableMode EditableMode
-		{
-			get { return _editableMode; }
-			set { _editableMode = value; }
-		}
-
-		Control IEditor.CreateControl()
+		internal override Control CreateControl()
 		{
 			TextBox box = new TextBox();
 			box.BorderStyle = BorderStyle.FixedSingle;
 			return box;
 		}
 
-		void IEditor.SetControlValue(Control control, object value)
+		internal override void SetControlValue(Control control, object value)
 		{
 			TextBox box = (TextBox)control;
 			box.Text = ValueText.Format(value);
 			box.SelectAll();
 		}
 
-		bool IEditor.TryGetControlValue(Control control, out object value)
+		internal override bool TryGetControlValue(Control control, out object value)
 		{
 			value = null;
 			try
@@ -142,24 +126,17 @@ namespace SourceGrid2.DataModels
 				return false;
 			}
 		}
-
-		string IEditor.FormatValue(object value)
-		{
-			return ValueText.Format(value);
-		}
 	}
 
 	/// <summary>
 	/// Edits a value with a ComboBox of standard values.
 	/// </summary>
-	public class EditorComboBox : IDataModel, IEditor
+	public class EditorComboBox : DataModelBase
 	{
 		private readonly Type _valueType;
 		private readonly ArrayList _values;
 		private readonly bool _exclusive;
 		private bool _allowNull;
-		private bool _enableEdit = true;
-		private EditableMode _editableMode = EditableMode.DoubleClick | EditableMode.F2Key;
 
 		/// <summary>
 		/// Creates a combo editor; exclusive allows only the given values.
@@ -180,25 +157,7 @@ namespace SourceGrid2.DataModels
 			set { _allowNull = value; }
 		}
 
-		/// <summary>
-		/// False keeps the editor closed.
-		/// </summary>
-		public bool EnableEdit
-		{
-			get { return _enableEdit; }
-			set { _enableEdit = value; }
-		}
-
-		/// <summary>
-		/// What opens the editor.
-		/// </summary>
-		public EditableMode EditableMode
-		{
-			get { return _editableMode; }
-			set { _editableMode = value; }
-		}
-
-		Control IEditor.CreateControl()
+		internal override Control CreateControl()
 		{
 			System.Windows.Forms.ComboBox combo = new System.Windows.Forms.ComboBox();
 			combo.DropDownStyle = _exclusive ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
@@ -214,7 +173,7 @@ namespace SourceGrid2.DataModels
 			return combo;
 		}
 
-		void IEditor.SetControlValue(Control control, object value)
+		internal override void SetControlValue(Control control, object value)
 		{
 			System.Windows.Forms.ComboBox combo = (System.Windows.Forms.ComboBox)control;
 			int index = -1;
@@ -240,7 +199,7 @@ namespace SourceGrid2.DataModels
 			}
 		}
 
-		bool IEditor.TryGetControlValue(Control control, out object value)
+		internal override bool TryGetControlValue(Control control, out object value)
 		{
 			System.Windows.Forms.ComboBox combo = (System.Windows.Forms.ComboBox)control;
 			value = null;
@@ -272,24 +231,17 @@ namespace SourceGrid2.DataModels
 				return false;
 			}
 		}
-
-		string IEditor.FormatValue(object value)
-		{
-			return ValueText.Format(value);
-		}
 	}
 
 	/// <summary>
 	/// Edits a number with a NumericUpDown.
 	/// </summary>
-	public class EditorNumericUpDown : IDataModel, IEditor
+	public class EditorNumericUpDown : DataModelBase
 	{
 		private readonly Type _valueType;
 		private readonly decimal _maximum;
 		private readonly decimal _minimum;
 		private readonly decimal _increment;
-		private bool _enableEdit = true;
-		private EditableMode _editableMode = EditableMode.DoubleClick | EditableMode.F2Key;
 
 		/// <summary>
 		/// Creates a number editor with the given range and step.
@@ -302,25 +254,7 @@ namespace SourceGrid2.DataModels
 			_increment = increment;
 		}
 
-		/// <summary>
-		/// False keeps the editor closed.
-		/// </summary>
-		public bool EnableEdit
-		{
-			get { return _enableEdit; }
-			set { _enableEdit = value; }
-		}
-
-		/// <summary>
-		/// What opens the editor.
-		/// </summary>
-		public EditableMode EditableMode
-		{
-			get { return _editableMode; }
-			set { _editableMode = value; }
-		}
-
-		Control IEditor.CreateControl()
+		internal override Control CreateControl()
 		{
 			NumericUpDown upDown = new NumericUpDown();
 			upDown.Minimum = _minimum;
@@ -330,7 +264,7 @@ namespace SourceGrid2.DataModels
 			return upDown;
 		}
 
-		void IEditor.SetControlValue(Control control, object value)
+		internal override void SetControlValue(Control control, object value)
 		{
 			NumericUpDown upDown = (NumericUpDown)control;
 			decimal number = _minimum;
@@ -348,7 +282,7 @@ namespace SourceGrid2.DataModels
 			upDown.Value = Clamp(number);
 		}
 
-		bool IEditor.TryGetControlValue(Control control, out object value)
+		internal override bool TryGetControlValue(Control control, out object value)
 		{
 			NumericUpDown upDown = (NumericUpDown)control;
 			decimal number;
@@ -368,11 +302,6 @@ namespace SourceGrid2.DataModels
 			{
 				return false;
 			}
-		}
-
-		string IEditor.FormatValue(object value)
-		{
-			return ValueText.Format(value);
 		}
 
 		private decimal Clamp(decimal number)

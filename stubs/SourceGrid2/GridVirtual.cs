@@ -57,7 +57,7 @@ namespace SourceGrid2
 
 		private CellVirtual _editCell;
 		private Position _editPos = Position.Empty;
-		private IEditor _editor;
+		private DataModelBase _editor;
 		private Control _editControl;
 		private bool _editClosing;
 
@@ -1586,9 +1586,8 @@ namespace SourceGrid2
 			{
 				return false;
 			}
-			IDataModel model = virtualCell.DataModel;
-			IEditor editor = model as IEditor;
-			if (editor == null || !model.EnableEdit)
+			DataModelBase editor = virtualCell.DataModel;
+			if (editor == null || !editor.EnableEdit)
 			{
 				return false;
 			}
@@ -1656,7 +1655,7 @@ namespace SourceGrid2
 				Control control = _editControl;
 				CellVirtual cell = _editCell;
 				Position position = _editPos;
-				IEditor editor = _editor;
+				DataModelBase editor = _editor;
 				object value = null;
 				bool commit = false;
 				if (!cancel)

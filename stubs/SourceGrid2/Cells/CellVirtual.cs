@@ -14,7 +14,7 @@ namespace SourceGrid2.Cells.Virtual
 	{
 		private readonly BehaviorModelCollection _behaviors = new BehaviorModelCollection();
 		private GridVirtual _grid;
-		private IDataModel _dataModel;
+		private DataModelBase _dataModel;
 		private IVisualModel _visualModel;
 		private ContentAlignment _textAlignment = ContentAlignment.MiddleLeft;
 		private Font _font;
@@ -46,7 +46,7 @@ namespace SourceGrid2.Cells.Virtual
 		/// <summary>
 		/// How the value is edited; null means not editable.
 		/// </summary>
-		public IDataModel DataModel
+		public DataModelBase DataModel
 		{
 			get { return _dataModel; }
 			set
@@ -245,11 +245,6 @@ namespace SourceGrid2.Cells.Virtual
 
 		internal string FormatValue(object value)
 		{
-			IEditor editor = _dataModel as IEditor;
-			if (editor != null)
-			{
-				return editor.FormatValue(value);
-			}
 			return ValueText.Format(value);
 		}
 

@@ -53,7 +53,7 @@ namespace SourceGrid2.Cells
 		/// <summary>
 		/// How the value is edited; null means not editable.
 		/// </summary>
-		IDataModel DataModel { get; set; }
+		DataModelBase DataModel { get; set; }
 
 		/// <summary>
 		/// The behaviours attached to the cell.

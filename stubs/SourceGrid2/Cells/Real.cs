@@ -27,7 +27,7 @@ namespace SourceGrid2.Cells.Real
 		/// <summary>
 		/// Creates a cell edited as the data model says.
 		/// </summary>
-		public Cell(object value, IDataModel dataModel)
+		public Cell(object value, DataModelBase dataModel)
 		{
 			_value = value;
 			DataModel = dataModel;
