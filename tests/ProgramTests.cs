@@ -61,6 +61,8 @@ namespace TORNEVAN.Tests
 
                 ProgramDriver.Dialogs(delegate { program.Menu("mnuFileClose"); }, ProgramDriver.Answer(DialogResult.Cancel));
                 Assert.False(playlists.IsDisposed);
+                ProgramDriver.Dialogs(delegate { program.MainWindow.Close(); }, ProgramDriver.Answer(DialogResult.Cancel));
+                Assert.True(program.MainWindow.Visible);
 
                 ProgramDriver.Dialogs(delegate { program.Menu("mnuFileClose"); }, ProgramDriver.Answer(DialogResult.Yes));
                 Assert.Empty(program.MainWindow.MdiChildren);

@@ -366,8 +366,9 @@ namespace TORNEVAN
                         tune.Volume = (string)value;
                         break;
                     case PLEditFields.Blank:
-                        // The text goes through the tune's own conversions, so "1:30:5" is kept
-                        // as "01:30:000"-style text in whole tenths; text that is no time is refused.
+                        // The text goes through the tune's own conversions, which keep whole
+                        // tenths of a second: "1:30:550" becomes "01:30:500". Text that is no
+                        // time, or a negative one, is refused and the old time kept.
                         PlayItem check = new PlayItem(tune.PlayNo, tune.Volume, (string)value);
                         try
                         {
