@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using FileManager;
 using SourceGrid2;
 using Xunit;
+using static TORNEVAN.Tests.ProgramDriver;
 
 namespace TORNEVAN.Tests
 {
@@ -12,11 +13,6 @@ namespace TORNEVAN.Tests
     /// </summary>
     public class PlaylistTests
     {
-        private static string Msg(string id)
-        {
-            return AppUtil.GetMessage(id);
-        }
-
         /// <summary>
         /// Writes playlists into a new project's playlist file: "slot|name|volume|tune,volume,blank;...".
         /// </summary>
@@ -41,14 +37,6 @@ namespace TORNEVAN.Tests
                 }
                 file.Save();
             };
-        }
-
-        private static string[] Row(GridVirtual grid, int row)
-        {
-            string[] texts = new string[grid.ColumnsCount];
-            for (int column = 0; column < texts.Length; column++)
-                texts[column] = grid.GetCell(row, column).GetDisplayText(new Position(row, column));
-            return texts;
         }
 
         private static string Name(PlayListCreation screen, int slot)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Framework.Controls;
+using SourceGrid2;
 using Xunit;
 
 namespace TORNEVAN.Tests
@@ -75,6 +76,27 @@ namespace TORNEVAN.Tests
         {
             MainWindow.Dispose();
             Directory.Delete(Folder, true);
+        }
+
+        public static string Msg(string id)
+        {
+            return AppUtil.GetMessage(id);
+        }
+
+        /// <summary>
+        /// The text a grid shows in a cell, and in each cell of a row.
+        /// </summary>
+        public static string Text(GridVirtual grid, int row, int column)
+        {
+            return grid.GetCell(row, column).GetDisplayText(new Position(row, column));
+        }
+
+        public static string[] Row(GridVirtual grid, int row)
+        {
+            string[] texts = new string[grid.ColumnsCount];
+            for (int column = 0; column < texts.Length; column++)
+                texts[column] = Text(grid, row, column);
+            return texts;
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using FileManager;
 using SourceGrid2;
 using Xunit;
+using static TORNEVAN.Tests.ProgramDriver;
 
 namespace TORNEVAN.Tests
 {
@@ -12,11 +13,6 @@ namespace TORNEVAN.Tests
     /// </summary>
     public class SettingsTests
     {
-        private static string Msg(string id)
-        {
-            return AppUtil.GetMessage(id);
-        }
-
         /// <summary>
         /// Writes a setup file and a key file into a new project folder.
         /// </summary>
@@ -60,19 +56,6 @@ namespace TORNEVAN.Tests
         private static GridVirtual Keys(Settings settings)
         {
             return ProgramDriver.Get<GridVirtual>(settings, "grdFunctionKey");
-        }
-
-        private static string Text(GridVirtual grid, int row, int column)
-        {
-            return grid.GetCell(row, column).GetDisplayText(new Position(row, column));
-        }
-
-        private static string[] Row(GridVirtual grid, int row)
-        {
-            string[] texts = new string[grid.ColumnsCount];
-            for (int column = 0; column < texts.Length; column++)
-                texts[column] = Text(grid, row, column);
-            return texts;
         }
 
         /// <summary>
