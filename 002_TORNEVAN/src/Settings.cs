@@ -2732,7 +2732,7 @@ namespace TORNEVAN
 		/// </summary>
 		private void StopEditing()
 		{
-			// For each grid, an edit still open in column 1 of the focused row is committed with
+			// For each grid, an edit still open in column 1 of the focused row is cancelled with
 			// EndEdit(true).
 			SourceGrid2.Position focusCellPosition = grdSystemOperation.FocusCellPosition;
 			SourceGrid2.Cells.ICellVirtual cell;

@@ -51,6 +51,8 @@ namespace SourceGrid2
 
 		private Position _mouseDownPos = Position.Empty;
 		private bool _mouseDownDouble;
+		private int _lastPressTime;
+		private Point _lastPressPoint;
 		private int _resizeColumn = -1;
 		private int _resizeStartX;
 		private int _resizeStartWidth;
@@ -1109,7 +1111,8 @@ namespace SourceGrid2
 
 		/// <summary>
 		/// A press on a cell: focus and selection (left or right button), a double click when
-		/// e.Clicks is 2, and the editor when the cell's EditableMode asks for it.
+		/// e.Clicks is 2 and the previous press was within the double-click time and size (after a
+		/// dialog Mono goes on reporting 2), and the editor when the cell's EditableMode asks for it.
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
@@ -1123,7 +1126,11 @@ namespace SourceGrid2
 				Focus();
 			}
 			_mouseDownPos = Position.Empty;
-			_mouseDownDouble = e.Clicks >= 2;
+			Size doubleClickSize = SystemInformation.DoubleClickSize;
+			_mouseDownDouble = e.Clicks >= 2 && Environment.TickCount - _lastPressTime <= SystemInformation.DoubleClickTime
+				&& Math.Abs(e.X - _lastPressPoint.X) <= doubleClickSize.Width && Math.Abs(e.Y - _lastPressPoint.Y) <= doubleClickSize.Height;
+			_lastPressTime = Environment.TickCount;
+			_lastPressPoint = e.Location;
 			if (e.Button == MouseButtons.Left)
 			{
 				int resizeColumn = HitResizeBorder(e.Location);
@@ -1713,13 +1720,13 @@ namespace SourceGrid2
 			return _editControl != null && _editCell == cell && _editPos == position;
 		}
 
-		internal bool EndEditOfCell(CellVirtual cell)
+		internal bool EndEditOfCell(CellVirtual cell, bool cancel)
 		{
 			if (_editControl == null || _editCell != cell)
 			{
 				return false;
 			}
-			return EndEditInternal(false);
+			return EndEditInternal(cancel);
 		}
 
 		private bool HandleEditorKey(Keys keyData)

@@ -236,11 +236,11 @@ namespace SourceGrid2.Cells.Virtual
 		}
 
 		/// <summary>
-		/// Closes this cell's open editor and keeps the value typed so far.
+		/// Closes this cell's open editor; the value typed so far is kept unless cancel is true.
 		/// </summary>
 		public bool EndEdit(bool cancel)
 		{
-			return _grid != null && _grid.EndEditOfCell(this);
+			return _grid != null && _grid.EndEditOfCell(this, cancel);
 		}
 
 		internal string FormatValue(object value)
