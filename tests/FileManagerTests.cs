@@ -72,13 +72,13 @@ namespace TORNEVAN.Tests
             string path = Path.Combine(_folder, "playlist.pl");
             PlFile file = new PlFile(path);
             file.PlayList.AddCategory("P001");
-            file.PlayList.AddValue("P001", "Name", "Morning=1");
+            file.PlayList.AddValue("P001", "Name", "Morning=1 ");
             file.PlayList.AddValue("P002", "Volume", "5");
             file.Save();
 
             PlFile reopened = new PlFile(path);
             Assert.Equal(new[] { "P001", "P002" }, reopened.PlayList.GetCategories());
-            Assert.Equal("Morning=1", reopened.PlayList.GetValue("P001", "Name"));
+            Assert.Equal("Morning=1 ", reopened.PlayList.GetValue("P001", "Name"));
             Assert.Null(reopened.PlayList.GetValue("P001", "Volume"));
             Assert.Null(reopened.PlayList.GetValue("P003", "Name"));
 

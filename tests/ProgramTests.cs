@@ -67,6 +67,8 @@ namespace TORNEVAN.Tests
                 ProgramDriver.Dialogs(delegate { program.Menu("mnuFileClose"); }, ProgramDriver.Answer(DialogResult.Yes));
                 Assert.Empty(program.MainWindow.MdiChildren);
                 Assert.Contains("Name=Morning", File.ReadAllText(program.FilePath("playlist.pl")));
+                Assert.False(program.MainWindow.Text.EndsWith("*"));
+                Assert.False(ProgramDriver.Get<MenuItem>(program.MainWindow, "mnuEditCut").Enabled);
             }
         }
 

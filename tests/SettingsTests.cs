@@ -24,8 +24,8 @@ namespace TORNEVAN.Tests
                 if (setup != null)
                     setup(setupFile);
                 setupFile.Save();
-                // As the program saves it, the key file holds every input and key; reading stops at
-                // the first missing section.
+                // The key file holds every input, as a save in binary mode writes them, and every
+                // key; reading stops at the first missing section.
                 KeyFile keyFile = new KeyFile(Path.Combine(folder, "keyconf.ini"));
                 for (int input = 1; input <= FileManagerUtil.BinaryCISecCount; input++)
                     Special(keyFile, input, FileManagerUtil.None);

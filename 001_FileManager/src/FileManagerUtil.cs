@@ -23,7 +23,6 @@ namespace FileManager
 
     /// <summary>
     /// Number of start numbers the inputs can code in binary mode (five input lines give 1 to 31).
-    /// The key file always keeps this many control input sections.
     /// </summary>
     public const int BinaryCISecCount = 31;
 

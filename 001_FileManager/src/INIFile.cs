@@ -118,10 +118,11 @@ namespace FileManager
           continue;
         }
 
-        // The value is everything after the first '=', so values may contain '='.
+        // The value is everything after the first '=' of the line as it was read, so values may
+        // contain '=' and keep their spaces.
         int separator = line.IndexOf ('=');
         if (category != null && separator > 0)
-          AddValue (category, line.Substring (0, separator), line.Substring (separator + 1));
+          AddValue (category, line.Substring (0, separator), rawLine.Substring (rawLine.IndexOf ('=') + 1));
       }
     }
 

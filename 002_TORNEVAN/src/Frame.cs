@@ -251,7 +251,35 @@ namespace Framework.Controls
 		private void ShowScreen(CommonForm screen)
 		{
 			screen.MdiParent = this;
+			screen.FormClosed += new FormClosedEventHandler(Screen_FormClosed);
 			screen.Show();
+		}
+
+		private void Screen_FormClosed(object sender, FormClosedEventArgs e)
+		{
+			UpdateFromScreens((Form)sender);
+		}
+
+		/// <summary>
+		/// Sets the title's mark from the unsaved changes of the screens still open (all but the
+		/// one closing); with none left, Cut, Copy and Modify have nothing to act on.
+		/// </summary>
+		private void UpdateFromScreens(Form closing)
+		{
+			int open = 0;
+			bool unsaved = false;
+			foreach (Form child in this.MdiChildren)
+			{
+				CommonForm screen = child as CommonForm;
+				if (screen == null || screen == closing)
+					continue;
+				open++;
+				if (screen.IsDirty())
+					unsaved = true;
+			}
+			if (open == 0)
+				DisableEditMenu(true);
+			HasProjectChanged = unsaved;
 		}
 
 		private CommonForm ActiveScreen
@@ -314,15 +342,7 @@ namespace Framework.Controls
 		{
 			if (ActiveScreen != null)
 				ActiveScreen.Save();
-
-			bool unsaved = false;
-			foreach (Form child in this.MdiChildren)
-			{
-				CommonForm screen = child as CommonForm;
-				if (screen != null && screen.IsDirty())
-					unsaved = true;
-			}
-			HasProjectChanged = unsaved;
+			UpdateFromScreens(null);
 		}
 
 		private void mnuFileClose_Click(object sender, EventArgs e)

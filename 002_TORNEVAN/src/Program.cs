@@ -16,8 +16,11 @@ namespace TORNEVAN
 		{
 			SplashScreen.ShowSplashScreen();
 			// The main window is made once the splash screen, on its own thread, has faded in
-			// (about a second); CloseForm then fades it out.
-			while (SplashScreen.SplashForm == null || SplashScreen.SplashForm.Opacity < 1)
+			// (about a second) or been closed by a double click; CloseForm then fades it out.
+			SplashScreen splash;
+			while ((splash = SplashScreen.SplashForm) == null)
+				Thread.Sleep(10);
+			while (SplashScreen.SplashForm == splash && splash.Opacity < 1)
 				Thread.Sleep(10);
 
 			Frame mainWindow = CreateMainWindow(args);

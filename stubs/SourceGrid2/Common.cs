@@ -75,14 +75,6 @@ namespace SourceGrid2
 		{
 			return (_row * 397) ^ _column;
 		}
-
-		/// <summary>
-		/// Text such as "(3, 1)".
-		/// </summary>
-		public override string ToString()
-		{
-			return "(" + _row + ", " + _column + ")";
-		}
 	}
 
 	/// <summary>
@@ -271,26 +263,11 @@ namespace SourceGrid2
 	/// </summary>
 	public struct SortStatus
 	{
-		private readonly GridSortMode _mode;
-		private readonly bool _enableSort;
-
 		/// <summary>
-		/// Creates a sort state.
+		/// Creates a sort state (the grid does not sort).
 		/// </summary>
 		public SortStatus(GridSortMode mode, bool enableSort)
 		{
-			_mode = mode;
-			_enableSort = enableSort;
-		}
-
-		internal GridSortMode Mode
-		{
-			get { return _mode; }
-		}
-
-		internal bool EnableSort
-		{
-			get { return _enableSort; }
 		}
 	}
 
@@ -338,24 +315,6 @@ namespace SourceGrid2
 	[Flags]
 	public enum GridSpecialKeys
 	{
-		/// <summary>Arrow keys.</summary>
-		Arrows = 1,
-		/// <summary>Tab key.</summary>
-		Tab = 2,
-		/// <summary>Page Up and Page Down.</summary>
-		PageUpDown = 4,
-		/// <summary>Enter key.</summary>
-		Enter = 8,
-		/// <summary>Escape key.</summary>
-		Escape = 16,
-		/// <summary>Delete key.</summary>
-		Delete = 32,
-		/// <summary>Ctrl+C.</summary>
-		Copy = 64,
-		/// <summary>Ctrl+V.</summary>
-		Paste = 128,
-		/// <summary>Ctrl+X.</summary>
-		Cut = 256
 	}
 
 	/// <summary>

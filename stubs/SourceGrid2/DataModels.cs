@@ -135,17 +135,15 @@ namespace SourceGrid2.DataModels
 	{
 		private readonly Type _valueType;
 		private readonly ArrayList _values;
-		private readonly bool _exclusive;
 		private bool _allowNull;
 
 		/// <summary>
-		/// Creates a combo editor; exclusive allows only the given values.
+		/// Creates a combo editor that allows only the given values (every caller asks for that).
 		/// </summary>
 		public EditorComboBox(Type type, ICollection standardValues, bool exclusive)
 		{
 			_valueType = type;
 			_values = standardValues == null ? new ArrayList() : new ArrayList(standardValues);
-			_exclusive = exclusive;
 		}
 
 		/// <summary>
@@ -160,7 +158,7 @@ namespace SourceGrid2.DataModels
 		internal override Control CreateControl()
 		{
 			System.Windows.Forms.ComboBox combo = new System.Windows.Forms.ComboBox();
-			combo.DropDownStyle = _exclusive ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
+			combo.DropDownStyle = ComboBoxStyle.DropDownList;
 			combo.MaxDropDownItems = 12;
 			if (_allowNull)
 			{
@@ -193,10 +191,6 @@ namespace SourceGrid2.DataModels
 				index = 0;
 			}
 			combo.SelectedIndex = index;
-			if (!_exclusive && index < 0)
-			{
-				combo.Text = text;
-			}
 		}
 
 		internal override bool TryGetControlValue(Control control, out object value)
@@ -208,28 +202,12 @@ namespace SourceGrid2.DataModels
 			{
 				return true;
 			}
-			try
-			{
-				if (_exclusive)
-				{
-					if (index < 0)
-					{
-						return false;
-					}
-					value = ValueText.ChangeType(combo.Items[index], _valueType);
-					return true;
-				}
-				if (_allowNull && combo.Text.Length == 0)
-				{
-					return true;
-				}
-				value = ValueText.Parse(combo.Text, _valueType);
-				return true;
-			}
-			catch (Exception)
+			if (index < 0)
 			{
 				return false;
 			}
+			value = ValueText.ChangeType(combo.Items[index], _valueType);
+			return true;
 		}
 	}
 

@@ -336,7 +336,7 @@ namespace SourceGrid2
 					{
 						continue;
 					}
-					string text = SafeDisplayText(cell, new Position(row, column));
+					string text = cell.GetDisplayText(new Position(row, column)) ?? string.Empty;
 					Font font = CellFont(cell as CellVirtual);
 					int textWidth = TextRenderer.MeasureText(text, font).Width + 10;
 					width = Math.Max(width, textWidth);
@@ -813,7 +813,7 @@ namespace SourceGrid2
 				DrawGridLines(g, bounds);
 				return;
 			}
-			string text = SafeDisplayText(cell, position);
+			string text = cell.GetDisplayText(position) ?? string.Empty;
 			bool header = IsHeaderLook(virtualCell);
 			bool selected = !header && _selection.Contains(position.Row);
 			VisualModels.Common common = virtualCell.VisualModel as VisualModels.Common;
@@ -1006,19 +1006,6 @@ namespace SourceGrid2
 		{
 			CellVirtual virtualCell = cell as CellVirtual;
 			return virtualCell != null && virtualCell.Behaviors.ContainsType<BehaviorModels.Unselectable>();
-		}
-
-		private static string SafeDisplayText(ICellVirtual cell, Position position)
-		{
-			try
-			{
-				return cell.GetDisplayText(position) ?? string.Empty;
-			}
-			catch (Exception)
-			{
-				// A template that cannot read its data yet paints as empty.
-				return string.Empty;
-			}
 		}
 
 		/// <summary>
@@ -1621,15 +1608,7 @@ namespace SourceGrid2
 				return false;
 			}
 			ScrollIntoView(position);
-			object value;
-			try
-			{
-				value = cell.GetValue(position);
-			}
-			catch (Exception)
-			{
-				value = null;
-			}
+			object value = cell.GetValue(position);
 			Control control = editor.CreateControl();
 			control.Font = CellFont(virtualCell);
 			_editCell = virtualCell;
@@ -1853,29 +1832,16 @@ namespace SourceGrid2
 		}
 
 		/// <summary>
-		/// The first data row shown below the fixed rows.
-		/// </summary>
-		internal int FirstVisibleRow
-		{
-			get { return _fixedRows + _topRow; }
-		}
-
-		/// <summary>
 		/// When set, used instead of Control.ModifierKeys for Ctrl- and Shift-clicks.
 		/// </summary>
 		internal Keys? TestModifierKeys { get; set; }
 
 		/// <summary>
-		/// Sends a key: Enter/Escape to the open editor, otherwise to the grid's OnKeyDown.
+		/// Sends a key to the open editor: Enter commits, Escape cancels.
 		/// </summary>
 		internal void SendKey(Keys keyData)
 		{
-			if (_editControl != null)
-			{
-				HandleEditorKey(keyData);
-				return;
-			}
-			OnKeyDown(new KeyEventArgs(keyData));
+			HandleEditorKey(keyData);
 		}
 
 		/// <summary>
@@ -1897,16 +1863,6 @@ namespace SourceGrid2
 			Point point = CellCenter(row, column);
 			OnMouseDown(new MouseEventArgs(MouseButtons.Left, 2, point.X, point.Y, 0));
 			OnMouseUp(new MouseEventArgs(MouseButtons.Left, 2, point.X, point.Y, 0));
-		}
-
-		/// <summary>
-		/// A right press and release in the middle of the cell (the context menu is not shown).
-		/// </summary>
-		internal void RightClickCell(int row, int column)
-		{
-			Point point = CellCenter(row, column);
-			OnMouseDown(new MouseEventArgs(MouseButtons.Right, 1, point.X, point.Y, 0));
-			OnMouseUp(new MouseEventArgs(MouseButtons.Right, 1, point.X, point.Y, 0));
 		}
 
 		private Point CellCenter(int row, int column)

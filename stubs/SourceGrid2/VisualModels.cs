@@ -16,17 +16,15 @@ namespace SourceGrid2.VisualModels
 	/// </summary>
 	public class Common : IVisualModel, ICloneable
 	{
-		private readonly bool _readOnly;
 		private Color _backColor = SystemColors.Window;
 		private Color _foreColor = SystemColors.WindowText;
 		private Font _font;
 
 		/// <summary>
-		/// Creates a look; a read-only one refuses changes.
+		/// Creates a look (every caller asks for a writable one).
 		/// </summary>
 		public Common(bool readOnly)
 		{
-			_readOnly = readOnly;
 		}
 
 		/// <summary>
@@ -37,7 +35,6 @@ namespace SourceGrid2.VisualModels
 			get { return _backColor; }
 			set
 			{
-				CheckWritable();
 				_backColor = value;
 			}
 		}
@@ -50,7 +47,6 @@ namespace SourceGrid2.VisualModels
 			get { return _foreColor; }
 			set
 			{
-				CheckWritable();
 				_foreColor = value;
 			}
 		}
@@ -63,7 +59,6 @@ namespace SourceGrid2.VisualModels
 			get { return _font; }
 			set
 			{
-				CheckWritable();
 				_font = value;
 			}
 		}
@@ -78,14 +73,6 @@ namespace SourceGrid2.VisualModels
 			copy._foreColor = _foreColor;
 			copy._font = _font;
 			return copy;
-		}
-
-		private void CheckWritable()
-		{
-			if (_readOnly)
-			{
-				throw new InvalidOperationException("This visual model is read-only.");
-			}
 		}
 	}
 
