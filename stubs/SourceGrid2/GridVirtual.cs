@@ -1113,10 +1113,11 @@ namespace SourceGrid2
 				Focus();
 			}
 			_mouseDownPos = Position.Empty;
+			int now = Environment.TickCount;
 			Size doubleClickSize = SystemInformation.DoubleClickSize;
-			_mouseDownDouble = e.Clicks >= 2 && Environment.TickCount - _lastPressTime <= SystemInformation.DoubleClickTime
+			_mouseDownDouble = e.Clicks >= 2 && now - _lastPressTime <= SystemInformation.DoubleClickTime
 				&& Math.Abs(e.X - _lastPressPoint.X) <= doubleClickSize.Width && Math.Abs(e.Y - _lastPressPoint.Y) <= doubleClickSize.Height;
-			_lastPressTime = Environment.TickCount;
+			_lastPressTime = now;
 			_lastPressPoint = e.Location;
 			if (e.Button == MouseButtons.Left)
 			{
