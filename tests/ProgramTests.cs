@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using FileManager;
 using SourceGrid2;
@@ -27,6 +28,16 @@ namespace TORNEVAN.Tests
                 Assert.True(File.Exists(program.FilePath("playlist.pl")));
                 Assert.Equal(0x01, AppUtil.GetActiveProject().GetSetupFile().OutputMode);
             }
+        }
+
+        [Fact]
+        public void TheSplashScreenClosesWhenAskedAsSoonAsItIsShown()
+        {
+            SplashScreen.ShowSplashScreen();
+            SplashScreen.CloseForm();
+            Thread.Sleep(500);
+            // A splash form made after the close request would still be here.
+            Assert.Null(SplashScreen.SplashForm);
         }
 
         [Fact]
@@ -63,6 +74,13 @@ namespace TORNEVAN.Tests
                 Assert.False(playlists.IsDisposed);
                 ProgramDriver.Dialogs(delegate { program.MainWindow.Close(); }, ProgramDriver.Answer(DialogResult.Cancel));
                 Assert.True(program.MainWindow.Visible);
+
+                // A save that fails leaves the screen open with its changes.
+                File.Delete(program.FilePath("playlist.pl"));
+                Directory.CreateDirectory(program.FilePath("playlist.pl"));
+                ProgramDriver.Dialogs(delegate { program.Menu("mnuFileClose"); }, ProgramDriver.Answer(DialogResult.Yes), ProgramDriver.Answer(DialogResult.OK));
+                Assert.False(playlists.IsDisposed);
+                Directory.Delete(program.FilePath("playlist.pl"));
 
                 ProgramDriver.Dialogs(delegate { program.Menu("mnuFileClose"); }, ProgramDriver.Answer(DialogResult.Yes));
                 Assert.Empty(program.MainWindow.MdiChildren);

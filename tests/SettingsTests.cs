@@ -159,6 +159,13 @@ namespace TORNEVAN.Tests
                 Assert.True(settings.IsDirty());
                 Assert.True(program.MainWindow.HasProjectChanged);
 
+                // A save that fails leaves the screen open with its changes.
+                File.Delete(program.FilePath("setup.dat"));
+                Directory.CreateDirectory(program.FilePath("setup.dat"));
+                Dialogs(delegate { program.Menu("mnuFileClose"); }, Answer(DialogResult.Yes), Answer(DialogResult.OK));
+                Assert.False(settings.IsDisposed);
+                Directory.Delete(program.FilePath("setup.dat"));
+
                 program.Menu("mnuFileSave");
                 Assert.False(settings.IsDirty());
                 SetUpFile saved = new SetUpFile();

@@ -66,7 +66,6 @@ namespace TORNEVAN
 		
 		~PlayList()
 		{
-			_tunes.Clear();
 			_tunes = null;
 			_plInfo = null;
 		}

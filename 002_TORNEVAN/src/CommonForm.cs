@@ -85,7 +85,7 @@ namespace TORNEVAN
 
 		/// <summary>
 		/// Asks whether unsaved changes are to be saved, then closes the screen through OnClose.
-		/// Returns false, leaving the screen open, when the user cancels.
+		/// Returns false, leaving the screen open, when the user cancels or the save fails.
 		/// </summary>
 		public bool CloseScreen()
 		{
@@ -95,8 +95,8 @@ namespace TORNEVAN
 					MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 				if (answer == DialogResult.Cancel)
 					return false;
-				if (answer == DialogResult.Yes)
-					OnSave();
+				if (answer == DialogResult.Yes && !OnSave())
+					return false;
 			}
 			_closeAccepted = true;
 			OnClose();

@@ -530,6 +530,7 @@ namespace TORNEVAN
             {
                 MessageBox.Show(this, AppUtil.GetMessage("ERR_PL_SAVE"), AppUtil.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 ErrorLog.Write(LogType.FILE, ex.Message);
+                return false;
             }
             finally
             {

@@ -1423,6 +1423,7 @@ namespace TORNEVAN
 			catch (Exception ex)
 			{
 				HandleException(ex);
+				return false;
 			}
 			return true;		
 		}
@@ -2732,8 +2733,8 @@ namespace TORNEVAN
 		/// </summary>
 		private void StopEditing()
 		{
-			// For each grid, an edit still open in column 1 of the focused row is cancelled with
-			// EndEdit(true).
+			// For each grid, an edit still open in column 1 of the focused row, and in the sync
+			// time's seconds (column 3), is cancelled with EndEdit(true).
 			SourceGrid2.Position focusCellPosition = grdSystemOperation.FocusCellPosition;
 			SourceGrid2.Cells.ICellVirtual cell;
 			if(focusCellPosition.Row >= 0)
@@ -2751,8 +2752,8 @@ namespace TORNEVAN
 				
 				if(focusCellPosition.Row == 2)
 				{
-					cell = grdControlOutput.GetCell(focusCellPosition.Row,2);
-					if(cell.IsEditing(new SourceGrid2.Position(focusCellPosition.Row,2)))
+					cell = grdControlOutput.GetCell(focusCellPosition.Row,3);
+					if(cell.IsEditing(new SourceGrid2.Position(focusCellPosition.Row,3)))
 						cell.EndEdit(true);
 				}
 			}

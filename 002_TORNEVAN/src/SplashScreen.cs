@@ -114,6 +114,9 @@ namespace TORNEVAN
 			_oThread.IsBackground = true;
 			_oThread.ApartmentState = ApartmentState.STA;
 			_oThread.Start();
+			// The form is made on that thread; once it is there, a second call and CloseForm find it.
+			while( _frmSplash == null && _oThread.IsAlive )
+				Thread.Sleep( 10 );
 		}
 
 		/// <summary>
