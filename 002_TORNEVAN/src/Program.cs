@@ -17,9 +17,7 @@ namespace TORNEVAN
 			SplashScreen.ShowSplashScreen();
 			// The main window is made once the splash screen, on its own thread, has faded in
 			// (about a second) or been closed by a double click; CloseForm then fades it out.
-			SplashScreen splash;
-			while ((splash = SplashScreen.SplashForm) == null)
-				Thread.Sleep(10);
+			SplashScreen splash = SplashScreen.SplashForm;
 			while (SplashScreen.SplashForm == splash && splash.Opacity < 1)
 				Thread.Sleep(10);
 
