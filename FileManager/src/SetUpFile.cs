@@ -781,7 +781,7 @@ namespace FileManager
     private void PopulateValuesFromFile ()
     {
       FileStream fs = null;
-      BinaryReader dw = null;
+      BinaryReader dr = null;
 
       try
       {
@@ -795,29 +795,29 @@ namespace FileManager
           return;
         }
 
-        dw = new BinaryReader (fs);
+        dr = new BinaryReader (fs);
 
         //Setup
-        _lcdBackLightSetting = dw.ReadByte();
-        _autoStartSetting = dw.ReadByte();
-        _ampSyncTime = dw.ReadByte();
-        _outputLevel = dw.ReadByte();
-        _serialPort = dw.ReadByte();
-        _enhancingSetting = dw.ReadByte ();
+        _lcdBackLightSetting = dr.ReadByte();
+        _autoStartSetting = dr.ReadByte();
+        _ampSyncTime = dr.ReadByte();
+        _outputLevel = dr.ReadByte();
+        _serialPort = dr.ReadByte();
+        _enhancingSetting = dr.ReadByte ();
         // Skips the unused block; its contents are ignored on load and rewritten as zeros on save.
-        dw.ReadBytes(_unusedBytes);
+        dr.ReadBytes(_unusedBytes);
 
-        _controlInputMode = dw.ReadByte ();
-        _outputMode = dw.ReadByte ();
-        _startPriorityMode = dw.ReadByte ();
-        _syncOutputMode = dw.ReadByte ();
+        _controlInputMode = dr.ReadByte ();
+        _outputMode = dr.ReadByte ();
+        _startPriorityMode = dr.ReadByte ();
+        _syncOutputMode = dr.ReadByte ();
         // Read little-endian to match the writer. The trailing padding byte is not read.
-        _syncOutputTime = dw.ReadUInt16 ();
-        _blankInterval = dw.ReadByte ();
-        _externalInputLevel = dw.ReadByte ();
-        _prioritySoundSource = dw.ReadByte();
-        _mixingLevel = dw.ReadByte();
-        _fadeInOut = dw.ReadByte();
+        _syncOutputTime = dr.ReadUInt16 ();
+        _blankInterval = dr.ReadByte ();
+        _externalInputLevel = dr.ReadByte ();
+        _prioritySoundSource = dr.ReadByte();
+        _mixingLevel = dr.ReadByte();
+        _fadeInOut = dr.ReadByte();
 
       }
       catch (Exception ex)
@@ -829,8 +829,8 @@ namespace FileManager
       }
       finally
       {
-        if (dw != null)
-          dw.Close ();
+        if (dr != null)
+          dr.Close ();
 
         if (fs != null)
           fs.Close ();

@@ -198,16 +198,16 @@ namespace TORNEVAN
 			if(_numBlankTime.CompareTo("0") == 0)
 						return;
 
-			int tempUse = Convert.ToInt32(_numBlankTime);
+			int tenths = Convert.ToInt32(_numBlankTime);
 			
-			if(tempUse == 0)
+			if(tenths == 0)
 						return;
 			
-			int Min =(int)tempUse/600;
-			tempUse = tempUse%600;
-			int Sec = (int)tempUse/10;
+			int Min =(int)tenths/600;
+			tenths = tenths%600;
+			int Sec = (int)tenths/10;
 			// Only whole tenths survive, so the millisecond field is always a multiple of 100.
-			int MSec = (tempUse%10)*100;
+			int MSec = (tenths%10)*100;
 			
 			_blankTime = String.Format("{0:00}:{1:00}:{2:000}", Min, Sec, MSec);
 		}

@@ -1423,9 +1423,9 @@ namespace TORNEVAN
 
             for (int i = 0; i < src.Count; i++)
             {
-                PlayItem tunes = (PlayItem)src[i];
-                if (tunes.PlayNo.Length != 0)
-                    dest.Add(new PlayItem(tunes));
+                PlayItem tune = (PlayItem)src[i];
+                if (tune.PlayNo.Length != 0)
+                    dest.Add(new PlayItem(tune));
             }
         }
         /// <summary>
@@ -1434,23 +1434,23 @@ namespace TORNEVAN
         /// </summary>
         private bool IsSetDefaultPlaylistNameIfEmpty(int plId)
         {
-            bool notSet = false;
+            bool nameSet = false;
             PlayList pl = (PlayList)_playList[plId - 1];
 
             /* Check if it empty copy the default name */
             if (pl.Name == null)
             {
                 pl.Name = string.Format(PlNameFmt, (int)plId);
-                notSet = true;
+                nameSet = true;
             }
             else
                 if (pl.Name == String.Empty)
             {
                 pl.Name = string.Format(PlNameFmt, (int)plId);
-                notSet = true;
+                nameSet = true;
             }
 
-            return notSet;
+            return nameSet;
         }
 
         private void SetEmptyPlaylistName(int plId)

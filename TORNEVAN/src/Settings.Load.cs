@@ -15,7 +15,7 @@ namespace TORNEVAN
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void Settings_Load(object sender, System.EventArgs e)
 		{
 			try
 			{

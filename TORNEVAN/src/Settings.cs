@@ -842,7 +842,7 @@ namespace TORNEVAN
 			this.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("$this.RightToLeft")));
 			this.StartPosition = ((System.Windows.Forms.FormStartPosition)(resources.GetObject("$this.StartPosition")));
 			this.Text = resources.GetString("$this.Text");
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.Settings_Load);
 			this.grpSystemOperation.ResumeLayout(false);
 			this.grpControlInput.ResumeLayout(false);
 			this.grpControlOutput.ResumeLayout(false);
@@ -2006,18 +2006,18 @@ namespace TORNEVAN
 				secKeyError = false;
 			}
 
-			bool reachedMaxCount = false;
+			bool readFailed = false;
             // This always walks BinaryCISecCount rows whatever the mode, so every entry of the
             // ControlInput arrays is initialised. The arrays must therefore hold at least that
             // many entries.
             for(int counter = 0; counter<FileManagerUtil.BinaryCISecCount; counter++)
             {
-                if(!reachedMaxCount)
+                if(!readFailed)
                 {
                     // The first section that ReadKeySettings cannot read ends all reading. That
                     // row and every row after it keep the blank values set below and are not
                     // marked as none.
-                    reachedMaxCount = !_keyFile.ReadKeySettings(FileManagerUtil.ControlInputSec + (counter+1).ToString(), ref plName, ref ctrlIPName,
+                    readFailed = !_keyFile.ReadKeySettings(FileManagerUtil.ControlInputSec + (counter+1).ToString(), ref plName, ref ctrlIPName,
                                                                                     ref destName, ref repFreqString, ref time,ref shuffleMode,ref emergency,ref repMode);
 				}
 
@@ -2030,7 +2030,7 @@ namespace TORNEVAN
 				_settingsData.ControlInput.IntTime.SetValue(string.Empty,counter);
 				_settingsData.ControlInput.Shuffle.SetValue(string.Empty,counter);
 				_settingsData.ControlInput.Emergency.SetValue(string.Empty,counter);
-				if(!reachedMaxCount)
+				if(!readFailed)
                 {
 					if(plName.Equals(FileManagerUtil.CM))
 					{
@@ -2132,12 +2132,12 @@ namespace TORNEVAN
            
              // Same read-until-failure rule as GetControlInputDataFromFile. Any entry other than a
              // CM playlist or None loads as _noneDisplay.
-             bool reachedMaxCount = false;
+             bool readFailed = false;
             for(int counter = 0; counter<_functionKeyRowCount; counter++)
             {
-                if(!reachedMaxCount)
+                if(!readFailed)
                 {
-                    reachedMaxCount = !_keyFile.ReadKeySettings(FileManagerUtil.FunctionKeySec + (counter+1).ToString(), ref plName, ref ctrlIPName,
+                    readFailed = !_keyFile.ReadKeySettings(FileManagerUtil.FunctionKeySec + (counter+1).ToString(), ref plName, ref ctrlIPName,
                                                                     ref destName, ref repFreqSetting, ref time,ref shuffleMode,ref emergency,ref repMode);
                 }
                 _settingsData.FunctionKey.SNo.SetValue(counter + 1,counter);
@@ -2148,7 +2148,7 @@ namespace TORNEVAN
                 _settingsData.FunctionKey.IntTime.SetValue(string.Empty,counter);
                 _settingsData.FunctionKey.Shuffle.SetValue(string.Empty,counter);
 				_settingsData.FunctionKey.Emergency.SetValue(string.Empty,counter);
-                if(!reachedMaxCount)
+                if(!readFailed)
                 {
                     if(plName.Equals(FileManagerUtil.CM))
                     {
@@ -3104,19 +3104,19 @@ namespace TORNEVAN
 				// Grid rows are offset by FixedRows (the header), so grid row 1 reads array entry
 				// 0. The stored value is turned into text and parsed back with the invariant
 				// culture for the column type.
-				string rows = m_Rows.GetValue(p_Position.Row - Grid.FixedRows).ToString();
+				string valueText = m_Rows.GetValue(p_Position.Row - Grid.FixedRows).ToString();
 				
 				if (m_Type == typeof(string))
-					return rows;
+					return valueText;
 				
 				if (m_Type == typeof(double))
-					return Double.Parse(rows, CultureInfo.InvariantCulture.NumberFormat);
+					return Double.Parse(valueText, CultureInfo.InvariantCulture.NumberFormat);
 
 				if (m_Type == typeof(int))
-					return int.Parse(rows, CultureInfo.InvariantCulture.NumberFormat);
+					return int.Parse(valueText, CultureInfo.InvariantCulture.NumberFormat);
                 
 				if (m_Type == typeof(DateTime))
-					return DateTime.Parse(rows, CultureInfo.InvariantCulture.NumberFormat);
+					return DateTime.Parse(valueText, CultureInfo.InvariantCulture.NumberFormat);
 
 				throw new ApplicationException("Type not supported");
 			}
@@ -3158,10 +3158,10 @@ namespace TORNEVAN
 					else if(e.KeyEventArgs.Control == true && e.KeyEventArgs.KeyCode == Keys.End)
 					{
 						// RowsCount - 1 is the last data row.
-						int rows = Grid.RowsCount - 1;
+						int lastRow = Grid.RowsCount - 1;
 						Grid.Selection.Clear();
-						Grid.Rows[rows].Focus();
-						Grid.Rows[rows].Select = true;
+						Grid.Rows[lastRow].Focus();
+						Grid.Rows[lastRow].Select = true;
 					}
 				}
 				catch (Exception ex)

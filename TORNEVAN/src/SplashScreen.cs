@@ -66,7 +66,7 @@ namespace TORNEVAN
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(SplashScreen));
 			this.tmrSplash = new System.Windows.Forms.Timer(this.components);
-			this.tmrSplash.Tick += new System.EventHandler(this.timer1_Tick);
+			this.tmrSplash.Tick += new System.EventHandler(this.tmrSplash_Tick);
 			
 			// 
 			// SplashScreen
@@ -158,7 +158,7 @@ namespace TORNEVAN
 		/// <summary>
 		/// handles the tick event of the timer tmrSplash.
 		/// </summary>
-		private void timer1_Tick(object sender, System.EventArgs e)
+		private void tmrSplash_Tick(object sender, System.EventArgs e)
 		{
 			// Reaching at the top.
 			if( _dblOpacityIncrement > 0 )

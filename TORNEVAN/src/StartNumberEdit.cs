@@ -591,7 +591,7 @@ namespace TORNEVAN
 			// The handler is attached before the saved name is assigned, and this is the last
 			// control restored. When the name selects an item, the enable rules from EnableScreen
 			// run after the mode restore and override it.
-			cmbPlayList.SelectedIndexChanged += new EventHandler(cmbType_SelectedIndexChanged);
+			cmbPlayList.SelectedIndexChanged += new EventHandler(cmbPlayList_SelectedIndexChanged);
 			cmbPlayList.Text = _playlistName;
 
 			//
@@ -599,7 +599,7 @@ namespace TORNEVAN
 			//
 			_dirty = false;
 		}
-		private void cmbType_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void cmbPlayList_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// The none entry and every special action disable all other settings. Any numbered
 			// playlist enables them.
