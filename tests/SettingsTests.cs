@@ -313,7 +313,7 @@ namespace TORNEVAN.Tests
                     offered = ProgramDriver.Get<ComboBox>(dialog, "cmbPlayList").Items.Count;
                     dialog.DialogResult = DialogResult.Cancel;
                 });
-                Assert.Equal(1 + 999, offered);
+                Assert.Equal(1 + AppUtil.MaxPlayListSections, offered);
             }
         }
 

@@ -203,9 +203,9 @@ namespace TORNEVAN
 			if(tenths == 0)
 						return;
 			
-			int Min =(int)tenths/600;
+			int Min =tenths/600;
 			tenths = tenths%600;
-			int Sec = (int)tenths/10;
+			int Sec = tenths/10;
 			// Only whole tenths survive, so the millisecond field is always a multiple of 100.
 			int MSec = (tenths%10)*100;
 			

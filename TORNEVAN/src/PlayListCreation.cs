@@ -1291,7 +1291,7 @@ namespace TORNEVAN
                     // Convert.ToInt32 throws on a non-numeric volume, which fails the load. A
                     // numeric value outside 0 to 9 falls back to DefaultPLVolume, "9".
                     int volume = Convert.ToInt32(plVolume);
-                    if ((volume < 0) || (volume > 9))
+                    if ((volume < MinPlVolume) || (volume > MaxPlVolume))
                     {
                         plVolume = DefaultPLVolume;
                     }
@@ -1440,13 +1440,13 @@ namespace TORNEVAN
             /* Check if it empty copy the default name */
             if (pl.Name == null)
             {
-                pl.Name = string.Format(PlNameFmt, (int)plId);
+                pl.Name = string.Format(PlNameFmt, plId);
                 nameSet = true;
             }
             else
                 if (pl.Name == String.Empty)
             {
-                pl.Name = string.Format(PlNameFmt, (int)plId);
+                pl.Name = string.Format(PlNameFmt, plId);
                 nameSet = true;
             }
 

@@ -998,22 +998,22 @@ namespace TORNEVAN
 					// the other columns are still pasted.
 					if(playlistName.Equals(AppUtil.GetMessage("ID_STG_REC")))
 					{
-						if(!selectedRowIndex.Equals(_delControlIPRow)||extControlEnabled)
+						if(!selectedRowIndex.Equals(_recControlIPRow - 1)||extControlEnabled)
 							playlistName = _noneDisplay;
 					}
 					else if(playlistName.Equals(AppUtil.GetMessage("ID_STG_DEL")))
 					{
-						if(!selectedRowIndex.Equals(10)||extControlEnabled)
+						if(!selectedRowIndex.Equals(_delControlIPRow - 1)||extControlEnabled)
 							playlistName = _noneDisplay;
 					}
 					else if(playlistName.Equals(AppUtil.GetMessage("ID_STG_STP1")))
 					{
-						if(!selectedRowIndex.Equals(_stop2ControlIPRow)||extControlEnabled)
+						if(!selectedRowIndex.Equals(_stop1ControlIPRow - 1)||extControlEnabled)
 							playlistName = _noneDisplay;
 					}
 					else if(playlistName.Equals(AppUtil.GetMessage("ID_STG_STP2")))
 					{
-						if(!selectedRowIndex.Equals(13)||extControlEnabled||!grdSystemOperation[0,1].DisplayText.Equals(AppUtil.GetMessage("ID_STG_DUAL")))
+						if(!selectedRowIndex.Equals(_stop2ControlIPRow - 1)||extControlEnabled||!grdSystemOperation[0,1].DisplayText.Equals(AppUtil.GetMessage("ID_STG_DUAL")))
 							playlistName = _noneDisplay;
 					}
 					_settingsData.ControlInput.PLName.SetValue(playlistName,selectedRowIndex);
@@ -1679,9 +1679,9 @@ namespace TORNEVAN
 			}
 			// This is the reverse of the save formula. For example, 150 gives 2 minutes and 30
 			// seconds.
-			_settingsData.ControlOutput.SyncOPTimeMin = (int)(_setupFile.SyncOutputTime/_syncOPTimeMinMax);
+			_settingsData.ControlOutput.SyncOPTimeMin = _setupFile.SyncOutputTime/_syncOPTimeMinMax;
 
-			_settingsData.ControlOutput.SyncOPTimeSec = (int)(_setupFile.SyncOutputTime%_syncOPTimeMinMax);
+			_settingsData.ControlOutput.SyncOPTimeSec = _setupFile.SyncOutputTime%_syncOPTimeMinMax;
 
 			switch(_setupFile.BlankInterval)
 			{
@@ -2300,10 +2300,10 @@ namespace TORNEVAN
 			grdSystemOperation[5,0].Behaviors.Add(Unselectable.Default);
 
 			grdSystemOperation.Columns[0].AutoSizeMode = SourceGrid2.AutoSizeMode.None;
-			// The label column takes eleven twentieths of the grid width, with _delControlIPRow
-			// used as the multiplier 11. For example, a 400 px grid gives 20 * 11 = 220 px.
+			// The label column takes eleven twentieths of the grid width. For example, a 400 px
+			// grid gives 20 * 11 = 220 px.
 			int colWidth = grdSystemOperation.Width/20;
-			grdSystemOperation.Columns[0].Width = (colWidth * _delControlIPRow);
+			grdSystemOperation.Columns[0].Width = (colWidth * 11);
 
 			string [] opModeItems = {AppUtil.GetMessage("ID_STG_UNITARY"),AppUtil.GetMessage("ID_STG_DUAL"),
 										AppUtil.GetMessage("ID_STG_4UNITARY")};
